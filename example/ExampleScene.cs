@@ -16,9 +16,9 @@ public class ExampleScene
 {
     public const float FrameTime = 0.1f;
 
-    public readonly InputAction move = new InputAction("Move", "<Keyboard>/w", "<Keyboard>/a", "<Keyboard>/s", "<Keyboard>/d");
-    public readonly InputAction interact = new InputAction("Interact", "<Keyboard>/e");
-    public readonly InputAction exit = new InputAction("Exit", "<Keyboard>/escape");
+    public readonly InputAction move = new InputAction("<Keyboard>/w", "<Keyboard>/a", "<Keyboard>/s", "<Keyboard>/d");
+    public readonly InputAction interact = new InputAction("<Keyboard>/e");
+    public readonly InputAction exit = new InputAction("<Keyboard>/escape");
     public readonly List<GameObject> built = new List<GameObject>();
     public readonly GameObject player;
     public readonly GameObject door;

@@ -46,8 +46,8 @@ public static class Program
             parts.Add($"bubble \"{scene.dialogueText.text}\" [{scene.keyLabel.text}] {scene.bubble.GetComponent<Animator>().currentState}");
         }
 
-        IEnumerable<string> gone = scene.built.Where(gameObject => !SceneManager.Objects.Contains(gameObject)).Select(gameObject => gameObject.name);
-        if (gone.Any())
+        List<string> gone = scene.built.Where(gameObject => !SceneManager.Objects.Contains(gameObject)).Select(gameObject => gameObject.name).ToList();
+        if (gone.Count > 0)
         {
             parts.Add("gone: " + string.Join(", ", gone));
         }

@@ -12,15 +12,13 @@ namespace UnityEngine.InputSystem
     {
         internal object value;
 
-        public InputAction(string name, params string[] bindingPaths)
+        public InputAction(params string[] bindingPaths)
         {
-            this.name = name;
             bindings = bindingPaths;
         }
 
         public event Action<CallbackContext> performed;
 
-        public string name { get; }
         public bool enabled { get; private set; }
         public IReadOnlyList<string> bindings { get; }
 
