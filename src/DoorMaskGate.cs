@@ -36,16 +36,16 @@ public class DoorMaskGate : MonoBehaviour
             return;
         }
 
-        // Turns this contact's collider into a trigger, so physics stops blocking the player from
+        // Turns the door's own collider into a trigger, so physics stops blocking the player from
         // then on.
         if (maskComponent.CurrentMaskType == requiredMask)
         {
-            collision.collider.isTrigger = true;
+            collision.otherCollider.isTrigger = true;
         }
     }
 
     /// <summary>
-    /// Either side of the contact may be the player, so both colliders are checked, this side's own
+    /// Either side of the contact may be the player, so both colliders are checked, the touching
     /// collider first.
     /// </summary>
     private bool TryGetMask(

@@ -13,7 +13,7 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// A contact as told to one object: collider is its own, otherCollider the one it touched.
+    /// A contact as told to one object: collider is the one it touched, otherCollider its own.
     /// </summary>
     public class Collision2D
     {
@@ -88,8 +88,8 @@ namespace UnityEngine
         {
             if (solid)
             {
-                collider.gameObject.SendMessage("OnCollision" + phase + "2D", new Collision2D(collider, otherCollider));
-                otherCollider.gameObject.SendMessage("OnCollision" + phase + "2D", new Collision2D(otherCollider, collider));
+                collider.gameObject.SendMessage("OnCollision" + phase + "2D", new Collision2D(otherCollider, collider));
+                otherCollider.gameObject.SendMessage("OnCollision" + phase + "2D", new Collision2D(collider, otherCollider));
             }
             else if (phase != "Stay")
             {

@@ -121,6 +121,7 @@ public class JobTests
         Collider2D player = scene.player.GetComponent<Collider2D>();
         Run("enter ChickenMask", "e", "enter Door");
         Assert.True(DoorOpen);
+        Assert.False(player.isTrigger);
 
         Physics2D.IgnoreCollision(door, player);
         Run("leave Door");
