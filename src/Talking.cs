@@ -14,7 +14,7 @@ public class Talking : MonoBehaviour
     [SerializeField] private TextMeshProUGUI inputButtonText;
     [SerializeField] private AnimationClip _animationClip;
     private Interaction _interaction;
-    private bool isPlayerIsInRange;
+    private bool isPlayerInRange;
     private Animator animator;
 
     void Start()
@@ -34,7 +34,7 @@ public class Talking : MonoBehaviour
     {
         if (other.CompareTag("Player"))
         {
-            isPlayerIsInRange = true;
+            isPlayerInRange = true;
             dialogueText.text = "Well well well, look what the life dragged in.";
             // The key label is set only if the action has a binding, otherwise the old text stays.
             if (_interaction.interactAction.action.bindings.Count>0)
@@ -51,7 +51,7 @@ public class Talking : MonoBehaviour
     {
         if (other.CompareTag("Player"))
         {
-            isPlayerIsInRange = false;
+            isPlayerInRange = false;
             image.gameObject.SetActive(false);
         }
     }
@@ -66,7 +66,7 @@ public class Talking : MonoBehaviour
     {
         // Interactions from out of range are ignored, since the event fires whether or not the
         // player is near.
-        if (isPlayerIsInRange)
+        if (isPlayerInRange)
         {
             dialogueText.text = "What's your thing?";
             Bounce();
