@@ -8,16 +8,16 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The jobs of shared/jobs.md, each run through the example's own scene as its host runs it.
+/// What the game does, each run through the example's own scene as its host runs it.
 /// </summary>
-public class JobTests
+public class GameTests
 {
     private const string Greeting = "Well well well, look what the life dragged in.";
 
     private readonly StringWriter output = new StringWriter();
     private ExampleScene scene = new ExampleScene();
 
-    public JobTests()
+    public GameTests()
     {
         Console.SetOut(output);
         Run("");
